@@ -1,0 +1,83 @@
+using System;
+using System.Windows.Forms;
+using PegRouteInterop;
+using PenInput;
+using Pegasus.Library;
+
+namespace PegasusForms
+{
+    internal class PenEventForm : Form
+	{
+		private PegRouteApi.PegRouteEvent currentEvent;
+		private System.ComponentModel.IContainer components;
+
+		public PenEventForm()
+		{
+			InitializeComponent();
+		}
+
+		protected override void WndProc( ref Message e )
+		{
+			if ( e.Msg == 1024 )
+			{
+				ProcessEvents();
+				e.Result = new IntPtr( 1 );
+			}
+			else
+				base.WndProc( ref e );
+		}
+
+		private void ProcessEvents()
+		{
+			while ( PegRouteApi.HCTGetEvent( PenDevice.Yftc9Q8hp, ref currentEvent ) == 0 )
+			{
+				switch ( currentEvent.EventCode )
+				{
+					case 1:
+						PenDevice.M3HylWXNU( currentEvent.ParamOne, currentEvent.ParamTwo );
+						break;
+					case 2:
+						PenDevice.X7qGhJJhu( currentEvent.ParamOne, currentEvent.ParamTwo );
+						break;
+					case 3:
+						PenDevice.KdV8xney7( currentEvent.ParamOne, currentEvent.ParamTwo );
+						break;
+					case 16:
+						PenDevice.ic9he8US6( ( BatteryStatus )currentEvent.ParamOne );
+						break;
+					case 18:
+						PenDevice.gqLTAIHGu();
+						break;
+					case 19:
+						PenDevice.rW9mQXwZC();
+						break;
+					case 8:
+						PenDevice.FrEjuvc6V();
+						break;
+					case 24:
+						PenDevice.MfPFSZPev( ( PenMode )currentEvent.ParamOne );
+						break;
+				}
+			}
+		}
+
+		protected override void Dispose( bool e )
+		{
+			if ( e )
+				if ( components != null )
+					components.Dispose();
+			base.Dispose( e );
+		}
+
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			this.AutoScaleDimensions = new System.Drawing.SizeF( 6F, 13F );
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.ClientSize = new System.Drawing.Size( 284, 264 );
+			this.Name = StringHelper.DecodeBase64( "TwBhAG4AZAAgAFMAWQAxAEEATAA=" );
+			this.Text = StringHelper.DecodeBase64( "TwBhAG4AZAAgAFMAWQAxAEEATAA=" );
+			this.ResumeLayout( false );
+		}
+	}
+}
