@@ -94,10 +94,10 @@ namespace Updater {
 
         public void UpdateThread() {
             switch(update.RunUpdate()) {
-                case FenmeNix.Update.state.noUpdate:
+                case FenmeNix.Update.state.NOT_FOUND:
                     MessageBox.Show("Nincs elérhető frissítés!");
                     break;
-                case FenmeNix.Update.state.OK:
+                case FenmeNix.Update.state.UPDATED:
                     break;
                 default: //error
                     MessageBox.Show("A frissítés során hiba lépett fel!\nA frissítés nem történt meg!");

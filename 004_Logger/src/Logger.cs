@@ -90,6 +90,7 @@ namespace Logger
         /// </summary>
         public enum MessageTypes
         {
+            None = -1,
             Debug = 0,
             Info = 1,
             Warning = 2,

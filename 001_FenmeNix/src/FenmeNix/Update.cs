@@ -37,7 +37,7 @@ namespace FenmeNix
 
         public Update()
         {
-            site = "http://update.example/FenmeNix";
+            site = ConfigurationSettings.AppSettings["UpdateSite"];
             ExecutablePath = Path.GetDirectoryName(Application.ExecutablePath);
             updateDirectory = Path.Combine(ExecutablePath, updateDirectory);
 

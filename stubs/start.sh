@@ -1,0 +1,20 @@
+#!/usr/bin/env bash
+# Starts a program from bin/ with the stand-ins: the update-site server (stubs/UpdateSite) on
+# 127.0.0.1:8087 serving SITE_FOLDER (an empty folder if none is given), and local.config beside
+# the exe pointing the program's update site and WAN IP page at it.
+# usage: stubs/start.sh updater.exe|FenmeNix.exe [SITE_FOLDER]
+set -e
+here=$(cd "$(dirname "$0")" && pwd)
+bin="$here/../bin"
+site=${2:-$(mktemp -d)}
+mono "$bin/UpdateSite.exe" "$site" 8087 &
+server=$!
+trap 'kill $server' EXIT
+cat > "$bin/local.config" <<CONFIG
+<appSettings>
+  <add key="UpdateSite" value="http://127.0.0.1:8087/FenmeNix" />
+  <add key="WanIpSite" value="http://127.0.0.1:8087/ip" />
+</appSettings>
+CONFIG
+cd "$bin"
+mono "$1"

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace FenmeNix.Tests
+{
+    // Answers each message box that opens, on any thread, and keeps its text.
+    static class Ui
+    {
+        public static readonly List<string> Boxes = new List<string>();
+        public static DialogResult Answer = DialogResult.OK;
+        public static string Dir = Path.GetDirectoryName(Application.ExecutablePath);
+
+        static Ui()
+        {
+            FieldInfo text = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic)
+                .GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            var seen = new HashSet<Form>();
+            Thread t = new Thread(() =>
+            {
+                while (true)
+                {
+                    Thread.Sleep(50);
+                    try
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                            if (f.GetType() == text.DeclaringType && f.IsHandleCreated && seen.Add(f))
+                            {
+                                lock (Boxes) Boxes.Add((string)text.GetValue(f));
+                                DialogResult answer = Answer;
+                                f.BeginInvoke((MethodInvoker)(() => f.DialogResult = answer));
+                            }
+                    }
+                    catch (InvalidOperationException) { }
+                }
+            });
+            t.IsBackground = true;
+            t.Start();
+        }
+
+        public static void Reset(DialogResult answer = DialogResult.OK)
+        {
+            lock (Boxes) Boxes.Clear();
+            Answer = answer;
+        }
+
+        public static bool Shown(string start)
+        {
+            lock (Boxes) return Boxes.Any(b => b.StartsWith(start));
+        }
+
+        // Pumps this thread's messages until the condition holds.
+        public static void Until(Func<bool> condition, int ms = 15000)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!condition() && sw.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(condition(), "timed out");
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true)[0];
+        }
+    }
+
+    // The update site, at the address the tests' App.config names.
+    static class Site
+    {
+        static Stubs.UpdateSite site;
+        static HttpListener fixedSite;
+
+        public static string Serve(params string[] files)
+        {
+            Stop();
+            string folder = Path.Combine(Path.GetTempPath(), "site-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            for (int i = 0; i < files.Length; i += 2)
+                File.WriteAllText(Path.Combine(folder, files[i]), files[i + 1]);
+            site = new Stubs.UpdateSite(folder, 18087);
+            return folder;
+        }
+
+        // A site whose catalog is given as it is; it answers once the gate is set.
+        public static void ServeCatalog(string names, ManualResetEvent gate)
+        {
+            Stop();
+            fixedSite = new HttpListener();
+            fixedSite.Prefixes.Add("http://127.0.0.1:18087/");
+            fixedSite.Start();
+            HttpListener l = fixedSite;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext c = l.GetContext();
+                        gate.WaitOne();
+                        byte[] body = Encoding.UTF8.GetBytes("<ArrayOfFileData>" + string.Concat(names.Split(',').Select(
+                            n => "<FileData><name>" + n + "</name><hash>0</hash></FileData>")) + "</ArrayOfFileData>");
+                        c.Response.KeepAlive = false;
+                        c.Response.OutputStream.Write(body, 0, body.Length);
+                        c.Response.Close();
+                    }
+                }
+                catch { }
+            }) { IsBackground = true }.Start();
+        }
+
+        public static void Stop()
+        {
+            if (site != null) site.Stop();
+            if (fixedSite != null) fixedSite.Close();
+            site = null;
+            fixedSite = null;
+        }
+    }
+}
