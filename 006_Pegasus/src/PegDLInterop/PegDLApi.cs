@@ -42,7 +42,7 @@ namespace PegDLInterop
 		[DllImport("PegDL.dll", EntryPoint = "PMNTSaveBinaryData" )]
 		public static extern void PMNTSaveBinaryData();
 		[DllImport("PegDL.dll", EntryPoint = "PMNTRequestData" )]
-		public static extern uint PMNTRequestData( PegDLApi.b p0, uint p1 );
+		public static extern uint PMNTRequestData( PegDLApi.DataCallback p0, uint p1 );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTGetPageCount" )]
 		public static extern uint PMNTGetPageCount( ref uint p0 );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTGetPage" )]
@@ -59,6 +59,8 @@ namespace PegDLInterop
 		public static extern uint PMNTSetRawMode( int p0 );
 		[DllImport("PegDL.dll", EntryPoint = "StartDownload" )]
 		public static extern uint StartDownload( int p0 );
+
+		public delegate bool DataCallback( uint eventType, uint value, uint reserved );
 
 		[StructLayout(LayoutKind.Sequential, Pack = 4)]
 		public struct PegDLVersionInfo

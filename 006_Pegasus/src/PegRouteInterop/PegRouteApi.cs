@@ -135,6 +135,7 @@ namespace PegRouteInterop
 			public uint BuildNumber;
 			public uint ReleaseId;
 			public uint RevisionCode;
+			public uint ApiVersion;
 		}
 
 		[StructLayout(LayoutKind.Sequential, Pack = 4)]

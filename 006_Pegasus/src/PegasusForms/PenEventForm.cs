@@ -29,33 +29,33 @@ namespace PegasusForms
 
 		private void ProcessEvents()
 		{
-			while ( PegRouteApi.HCTGetEvent( PenDevice.Yftc9Q8hp, ref currentEvent ) == 0 )
+			while ( PegRouteApi.HCTGetEvent( PenDevice.ReceiverHandle, ref currentEvent ) == 0 )
 			{
 				switch ( currentEvent.EventCode )
 				{
 					case 1:
-						PenDevice.M3HylWXNU( currentEvent.ParamOne, currentEvent.ParamTwo );
+						PenDevice.OnPenDown( currentEvent.ParamOne, currentEvent.ParamTwo );
 						break;
 					case 2:
-						PenDevice.X7qGhJJhu( currentEvent.ParamOne, currentEvent.ParamTwo );
+						PenDevice.OnPenMove( currentEvent.ParamOne, currentEvent.ParamTwo );
 						break;
 					case 3:
-						PenDevice.KdV8xney7( currentEvent.ParamOne, currentEvent.ParamTwo );
+						PenDevice.OnPenUp( currentEvent.ParamOne, currentEvent.ParamTwo );
 						break;
 					case 16:
-						PenDevice.ic9he8US6( ( BatteryStatus )currentEvent.ParamOne );
+						PenDevice.OnBatteryStatus( ( BatteryStatus )currentEvent.ParamOne );
 						break;
 					case 18:
-						PenDevice.gqLTAIHGu();
+						PenDevice.OnConnect();
 						break;
 					case 19:
-						PenDevice.rW9mQXwZC();
+						PenDevice.OnDisconnect();
 						break;
 					case 8:
-						PenDevice.FrEjuvc6V();
+						PenDevice.OnDeviceReady();
 						break;
 					case 24:
-						PenDevice.MfPFSZPev( ( PenMode )currentEvent.ParamOne );
+						PenDevice.OnPenModeChange( ( PenMode )currentEvent.ParamOne );
 						break;
 				}
 			}

@@ -7,6 +7,7 @@ using Microsoft.Ink;
 using Pegasus.Components;
 using Pegasus.Library;
 using PegRouteInterop;
+using static PegRouteInterop.PegRouteApi;
 using PegDLInterop;
 using PenExceptions;
 using DeviceErrors;
@@ -168,6 +169,30 @@ namespace PenInput
             PegRouteApi.HCTGetParameter(ReceiverHandle, 4, ref value);
 
             return value;
+        }
+
+        internal static uint GetPort()
+        {
+            uint value = 0;
+            PegRouteApi.HCTGetParameter(ReceiverHandle, 1, ref value);
+
+            return value;
+        }
+
+        internal static uint GetMouseResolution()
+        {
+            uint value = 0;
+            PegRouteApi.HCTGetParameter(ReceiverHandle, 7, ref value);
+
+            return value;
+        }
+
+        internal static bool IsOrientationSupported()
+        {
+            uint value = 0;
+            PegRouteApi.HCTGetParameter(ReceiverHandle, 259, ref value);
+
+            return value != 0;
         }
 
         internal static bool IsSoundEnabled()
@@ -369,7 +394,7 @@ namespace PenInput
 			EventArgs args = new EventArgs();
 			foreach (PegasusPen pen in pens)
 			{
-				pen.RaiseDeviceReady(pen, args);
+				pen.RaiseLowSignal(pen, args);
 			}
 		}
 
@@ -647,7 +672,7 @@ namespace PenInput
                 {
                     state = (PointState)Marshal.PtrToStructure(ib_datapointer, typeof(PointState));
                     page.Add(state);
-                    ib_datapointer = (IntPtr)((int)ib_datapointer + Marshal.SizeOf(typeof(PointState)));
+                    ib_datapointer = (IntPtr)((long)ib_datapointer + Marshal.SizeOf(typeof(PointState)));
                 }
 
                 PegDLApi.PMNTFreePage(pageData);
@@ -689,7 +714,7 @@ namespace PenInput
                 {
                     state = (PointState)Marshal.PtrToStructure(ib_datapointer, typeof(PointState));
                     n.Data.Add(state);
-                    ib_datapointer = (IntPtr)((int)ib_datapointer + Marshal.SizeOf(typeof(PointState)));
+                    ib_datapointer = (IntPtr)((long)ib_datapointer + Marshal.SizeOf(typeof(PointState)));
                 }
 
                 if (PegDLApi.PMNTIsPageFlipped(i) == 1)

@@ -113,11 +113,11 @@ namespace Pegasus.Components
 					{
 						if ( value )
 						{
-							PenDevice.mciUBlokU( this );
+							PenDevice.Register( this );
 							try
 							{
-								if ( !PenDevice.ap )
-									PenDevice.XH712X5UW();
+								if ( !PenDevice.ReceiverFocused )
+									PenDevice.Connect();
 								RaiseConnect( this, new EventArgs() );
 							}
 							catch
@@ -126,7 +126,7 @@ namespace Pegasus.Components
 						}
 						else
 						{
-							PenDevice.UMBsR5Ffu( this );
+							PenDevice.Unregister( this );
 							if ( !disposed )
 								RaiseDisconnect( this, new EventArgs() );
 						}
@@ -163,7 +163,7 @@ namespace Pegasus.Components
 		public bool IsPenConnected()
 		{
 			CheckEnabled();
-			return PenDevice.CMqElsSrJ();
+			return PenDevice.IsPenConnected();
 		}
 
 		/// <summary>
@@ -178,14 +178,14 @@ namespace Pegasus.Components
 			uint productID = pen.Device.ProductID;
 			pen.Enabled = false;
 
-			PenDevice.JG8IdkvZR();
+			PenDevice.OpenDevice();
 			try
 			{
-				return PenDevice.SyLDSGvDV( productID );
+				return PenDevice.ReadNotebook( productID );
 			}
 			finally
 			{
-				PenDevice.rKIlSfBg9();
+				PenDevice.CloseDevice();
 			}
 		}
 
@@ -197,7 +197,7 @@ namespace Pegasus.Components
 		{
 			get
 			{
-				return PenDevice.ASRvjAAXS;
+				return PenDevice.HasDownloadedData;
 			}
 		}
 
@@ -209,11 +209,11 @@ namespace Pegasus.Components
 		{
 			get
 			{
-				return PenDevice.BtsSsv6C1;
+				return PenDevice.HasNewData;
 			}
 			set
 			{
-				PenDevice.BtsSsv6C1 = value;
+				PenDevice.HasNewData = value;
 			}
 		}
 
@@ -222,14 +222,14 @@ namespace Pegasus.Components
 		/// </summary>
 		public void Erase()
 		{
-			PenDevice.JG8IdkvZR();
+			PenDevice.OpenDevice();
 			try
 			{
-				PenDevice.Itk7RX3GO();
+				PenDevice.EraseAllPages();
 			}
 			finally
 			{
-				PenDevice.rKIlSfBg9();
+				PenDevice.CloseDevice();
 			}
 		}
 		#endregion

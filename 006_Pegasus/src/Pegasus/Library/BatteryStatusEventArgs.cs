@@ -37,7 +37,7 @@ namespace Pegasus.Library
 		/// </returns>
 		public override string ToString()
 		{
-			if ( Status == BatteryStatus.Low )
+			if ( Status == BatteryStatus.BatteryLow )
 				return StringHelper.DecodeBase64("QgBhAHQAdABlAHIAeQBTAHQAYQB0AHUAcwA6ACAATABvAHcA");
 			return String.Empty;
 		}
