@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts a program from bin/ with the stand-ins: the update-site server (stubs/UpdateSite) on
 # 127.0.0.1:8087 serving SITE_FOLDER (an empty folder if none is given), and local.config beside
-# the exe pointing the program's update site and WAN IP page at it.
+# the exe pointing the program's update site and WAN IP page at it; the pen driver's stand-in
+# replays stubs/PegasusDriver/events.txt unless PEGROUTE_EVENTS names another file.
 # usage: stubs/start.sh updater.exe|FenmeNix.exe [SITE_FOLDER]
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
@@ -16,5 +17,7 @@ cat > "$bin/local.config" <<CONFIG
   <add key="WanIpSite" value="http://127.0.0.1:8087/ip" />
 </appSettings>
 CONFIG
+export PEGROUTE_EVENTS=${PEGROUTE_EVENTS:-$here/PegasusDriver/events.txt}
+export PEGDL_PAGES=${PEGDL_PAGES:-$(mktemp)}
 cd "$bin"
 mono "$1"

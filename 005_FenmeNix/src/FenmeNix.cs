@@ -381,7 +381,7 @@ namespace FenmeNix
                 try
                 {
                     System.Net.WebClient myWebClient = new System.Net.WebClient();
-                    ip = myWebClient.DownloadString("http://checkip.dyndns.org");
+                    ip = myWebClient.DownloadString(System.Configuration.ConfigurationSettings.AppSettings["WanIpSite"]);
 
                     ip = ip.Substring(ip.LastIndexOf(' ') + 1);
                     ip = ip.Substring(0, ip.IndexOf('<'));
@@ -442,7 +442,7 @@ namespace FenmeNix
         private void imgInit()
         {
             int width = 1280, height = 1024;
-            img = new Bitmap(width, height, PixelFormat.Format16bppRgb555);
+            img = new Bitmap(width, height, PixelFormat.Format32bppRgb);
             g = Graphics.FromImage(img);
             pictureBox.Image = img;
             clear();

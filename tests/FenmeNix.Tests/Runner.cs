@@ -1,12 +1,13 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Xunit;
 
 namespace FenmeNix.Tests
 {
-    // Runs every [Fact] of this assembly on the main thread, so that the forms under test are
-    // created and pumped on one thread, and the folder of this exe is the programs' folder.
+    // Runs every [Fact] of this assembly in this process, so that the folder of this exe is the
+    // programs' folder.
     static class Runner
     {
         [STAThread]
@@ -17,26 +18,38 @@ namespace FenmeNix.Tests
             System.Net.ServicePointManager.DefaultConnectionLimit = 1000;
             int passed = 0, failed = 0;
             foreach (Type type in typeof(Runner).Assembly.GetTypes().OrderBy(t => t.Name))
-                foreach (MethodInfo m in type.GetMethods().Where(m => m.IsDefined(typeof(FactAttribute), false)))
+                foreach (MethodInfo m in type.GetMethods().Where(m => m.IsDefined(typeof(FactAttribute), false)).OrderBy(m => m.MetadataToken))
                 {
                     string name = type.Name + "." + m.Name;
                     if (args.Length > 0 && !args.Any(name.Contains)) continue;
-                    object test = Activator.CreateInstance(type);
-                    try
+                    // Each test has a thread of its own, so that the forms it leaves and an
+                    // Application.Exit it calls end with it.
+                    Exception error = null;
+                    Thread thread = new Thread(() =>
                     {
-                        m.Invoke(test, null);
+                        object test = null;
+                        try
+                        {
+                            test = Activator.CreateInstance(type);
+                            m.Invoke(test, null);
+                        }
+                        catch (TargetInvocationException e)
+                        {
+                            error = e.InnerException;
+                        }
+                        finally
+                        {
+                            (test as IDisposable)?.Dispose();
+                        }
+                    });
+                    thread.SetApartmentState(ApartmentState.STA);
+                    thread.Start();
+                    thread.Join();
+                    if (error == null)
                         passed++;
-                        Console.WriteLine("PASS " + name);
-                    }
-                    catch (TargetInvocationException e)
-                    {
+                    else
                         failed++;
-                        Console.WriteLine("FAIL " + name + ": " + e.InnerException);
-                    }
-                    finally
-                    {
-                        (test as IDisposable)?.Dispose();
-                    }
+                    Console.WriteLine((error == null ? "PASS " : "FAIL ") + name + (error == null ? "" : ": " + error));
                 }
             Console.WriteLine("{0} passed, {1} failed", passed, failed);
             Environment.Exit(failed == 0 ? 0 : 1);

@@ -128,7 +128,8 @@ namespace FenmeNix.Tests
         {
             Start();
             Ui.Find<Button>(form, "exitButton").PerformClick();
-            Ui.Until(() => Ui.Shown("Az alkalmazást nem sikerült elindítani!"));
+            Assert.True(form.IsDisposed);
+            Ui.Until(() => Ui.Kill("FenmeNix.exe"));
         }
     }
 }
