@@ -28,7 +28,6 @@ namespace FenmeNix.Tests
             if (a != null) a.Dispose();
             if (b != null) b.Dispose();
             Site.Stop();
-            typeof(Logger.Logger).GetField("NewLogMessageEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         static string SavedSettings()

@@ -24,7 +24,6 @@ namespace FenmeNix.Tests
         {
             if (form != null) form.Dispose();
             Site.Stop();
-            typeof(Logger.Logger).GetField("NewLogMessageEvent", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             if (Directory.Exists(updates)) Directory.Delete(updates, true);
             foreach (string f in new[] { "update.bat", "lockfile.tmp", "updater.dat" })
                 File.Delete(Path.Combine(Ui.Dir, f));
