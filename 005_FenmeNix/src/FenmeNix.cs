@@ -161,6 +161,13 @@ namespace FenmeNix
             rCursor.Hide();
             pictureBox.Controls.Add(rCursor);
 
+            // Under Mono a control without a window handle answers InvokeRequired with false on
+            // every thread, so the hidden controls that other threads update get theirs here.
+            foreach (Control c in new Control[] { rCursor, richTextBox, device, replyTime })
+            {
+                IntPtr handle = c.Handle;
+            }
+
             //title bar
             this.Text = Application.ProductName + " - " + ver;
 
@@ -1217,8 +1224,10 @@ namespace FenmeNix
                 try
                 {
                     Queue.Synchronized(queue).Clear();
-                    client = new TcpClient(remoteHost.Text, port);
-                    netstream = client.GetStream();
+                    // The receiving thread reads netstream as soon as client is set.
+                    TcpClient connected = new TcpClient(remoteHost.Text, port);
+                    netstream = connected.GetStream();
+                    client = connected;
                     acceptInboundConnection.Enabled = false;
                     connectionTime = DateTime.Now;
                     sendPacket(new MyPacket(MyPacket.CommandType.VERSION, Application.ProductVersion));

@@ -9,7 +9,7 @@ using Pegasus.Components;
 namespace FenmeNix.Tests
 {
     // A FenmeNix board as Program starts it, with the controls and fields the tests look at.
-    class Board : IDisposable
+    class Board
     {
         public readonly global::FenmeNix.FenmeNix Form;
 
@@ -70,23 +70,6 @@ namespace FenmeNix.Tests
             Ui.Raise(box, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, points[points.Length - 1].X, points[points.Length - 1].Y, 0));
         }
 
-        // The board is hidden, not disposed: its network threads go on calling it, which a
-        // disposed form would answer with an exception that ends the process. It stops
-        // listening and lets the pen go, so that the next board can have them.
-        public void Dispose()
-        {
-            if (Form.IsDisposed) return;
-            Get<CheckBox>("acceptInboundConnection").Checked = false;
-            Get<CheckBox>("enablePen").Checked = false;
-            TcpClientOf(this)?.Close();
-            Form.Hide();
-        }
-
-        static System.Net.Sockets.TcpClient TcpClientOf(Board b)
-        {
-            return Ui.Field<System.Net.Sockets.TcpClient>(b.Form, "client");
-        }
-
         // Connects a to b over 127.0.0.1, b accepting.
         public static void Connect(Board a, Board b)
         {
@@ -94,7 +77,7 @@ namespace FenmeNix.Tests
             a.Get<TextBox>("remoteHost").Text = "127.0.0.1";
             System.Threading.Thread.Sleep(200);
             a.Click("connectButton");
-            Ui.Until(() => a.Online && b.Online);
+            try { Ui.Until(() => a.Online && b.Online); } finally { Console.WriteLine(string.Join("|", Ui.Boxes) + a.Online + b.Online + a.Log + "=====" + b.Log); }
         }
 
         // A folder of its own: the file dialog opens where the last file was chosen, and there

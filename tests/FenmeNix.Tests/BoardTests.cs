@@ -10,7 +10,7 @@ using Xunit;
 
 namespace FenmeNix.Tests
 {
-    public class BoardTests : IDisposable
+    public class BoardTests
     {
         Board a, b;
 
@@ -23,12 +23,6 @@ namespace FenmeNix.Tests
             Logger.Logger.logLevel = Logger.Logger.MessageTypes.Info;
         }
 
-        public void Dispose()
-        {
-            if (a != null) a.Dispose();
-            if (b != null) b.Dispose();
-            Site.Stop();
-        }
 
         static string SavedSettings()
         {
@@ -102,7 +96,6 @@ namespace FenmeNix.Tests
             Assert.Equal(new object[] { Color.Blue.ToArgb(), 5f }, new object[] { a.Pen.Color.ToArgb(), a.Pen.Width });
             Assert.Contains("<value>Yellow</value>", SavedSettings());
             Assert.Contains("<value>Blue</value>", SavedSettings());
-            a.Dispose();
             a = new Board();
             Assert.True(a.Pixel(10, 10, Color.Yellow));
             Assert.Equal(new object[] { Color.Blue.ToArgb(), 5f }, new object[] { a.Pen.Color.ToArgb(), a.Pen.Width });

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace FenmeNix.Tests
 {
-    public class PegasusTests : IDisposable
+    public class PegasusTests
     {
         readonly PegasusPen pen = new PegasusPen();
         readonly List<string> seen = new List<string>();
@@ -21,11 +21,6 @@ namespace FenmeNix.Tests
             Environment.SetEnvironmentVariable("PEGROUTE_EVENTS", Path.Combine(dir, "events"));
             Environment.SetEnvironmentVariable("PEGDL_PAGES", Path.Combine(dir, "pages"));
             return Path.Combine(dir, "pages");
-        }
-
-        public void Dispose()
-        {
-            pen.Enabled = false;
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -25,8 +26,11 @@ namespace FenmeNix.Tests
             int passed = 0, failed = 0;
             foreach (string name in Tests().Where(n => args.Length == 0 || args.Any(n.Contains)))
             {
-                Process p = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(Runner).Assembly.Location + "\" --run " + name)
-                    { UseShellExecute = false, RedirectStandardOutput = true });
+                var start = new ProcessStartInfo("mono", "\"" + typeof(Runner).Assembly.Location + "\" --run " + name)
+                    { UseShellExecute = false, RedirectStandardOutput = true };
+                // Saved settings start from their defaults in each test.
+                start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
+                Process p = Process.Start(start);
                 var read = p.StandardOutput.ReadToEndAsync();
                 string output = read.Wait(180000) ? read.Result : "timed out";
                 if (!p.WaitForExit(5000)) p.Kill();

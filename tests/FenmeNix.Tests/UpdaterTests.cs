@@ -22,8 +22,6 @@ namespace FenmeNix.Tests
 
         public void Dispose()
         {
-            if (form != null) form.Dispose();
-            Site.Stop();
             if (Directory.Exists(updates)) Directory.Delete(updates, true);
             foreach (string f in new[] { "update.bat", "lockfile.tmp", "updater.dat" })
                 File.Delete(Path.Combine(Ui.Dir, f));
