@@ -34,7 +34,18 @@ namespace FenmeNix.Tests
         [Fact]
         public void StartShowsTheBoardWithItsPanelTrialLineAndVersion()
         {
-            a = new Board();
+            // A licence made for another machine's request code leaves it a trial.
+            string key = Path.Combine(Ui.Dir, "FenmeNix.key");
+            using (FileStream fs = File.Create(key))
+                new BinaryFormatter().Serialize(fs, new global::FenmeNix.KeyData { userName = "Someone", preKey = "0" });
+            try
+            {
+                a = new Board();
+            }
+            finally
+            {
+                File.Delete(key);
+            }
             Assert.Equal(Application.ProductName + " - " + Application.ProductVersion, a.Form.Text);
             var exe = typeof(global::FenmeNix.FenmeNix).Assembly;
             Assert.Equal("FenmeNix 1.0.0", exe.GetCustomAttribute<AssemblyProductAttribute>().Product + " "
@@ -142,6 +153,60 @@ namespace FenmeNix.Tests
             a.Click("loadTestSheedButton");
             Assert.True(printing);
             Assert.True(a.Pixel(400, 300, Color.Blue) && !a.Pixel(200, 300, Color.Blue));
+        }
+   
+        [Fact]
+        public void WanIpLabelShowsTheAddressTheSiteSees()
+        {
+            Site.Serve();
+            a = new Board();
+            Label ip = a.Get<Label>("localIP");
+            Ui.Until(() => ip.Text.StartsWith("127.0.0.1"));
+            bool ours = System.Net.Dns.GetHostAddresses("").Any(x => x.ToString() == "127.0.0.1");
+            Assert.Equal(ours ? "127.0.0.1" : "127.0.0.1 (ROUTER)", ip.Text);
+            Assert.Equal(ours ? Color.Green : Color.Red, ip.ForeColor);
+        }
+
+        [Fact]
+        public void UpdateAtStartIsOfferedAndYesStartsTheUpdaterAndExits()
+        {
+            Site.Serve("readme.txt", "a newer readme");
+            Ui.Reset(DialogResult.No);
+            a = new Board();
+            Ui.Until(() => Ui.Shown("ÚJ PROGRAMFRISSÍTÉS ÉRHETŐ EL!"));
+            System.Threading.Thread.Sleep(500);
+            Assert.False(a.Form.IsDisposed);
+            Ui.Reset(DialogResult.Yes);
+            b = new Board();
+            Ui.Until(() => Ui.Kill("updater.exe"));
+            Ui.Until(() => b.Form.IsDisposed);
+        }
+
+        [Fact]
+        public void PanelKeysAndButtonsDoTheirWork()
+        {
+            a = new Board();
+            Panel panel = a.Get<Panel>("panel");
+            Ui.Raise(a.Form, "OnKeyPress", new KeyPressEventArgs((char)27));
+            Assert.False(panel.Visible);
+            Ui.Raise(a.Form, "OnKeyPress", new KeyPressEventArgs((char)27));
+            Assert.True(panel.Visible);
+
+            a.Get<CheckBox>("showDebugPanel").Checked = true;
+            Assert.True(a.Get<Panel>("debugPanel").Visible);
+            Assert.True(a.Get<RadioButton>("InfoLogLevel").Checked);
+            a.Click("button3");
+            Assert.Equal("", a.Log);
+            a.Get<RadioButton>("WarningLogLevel").Checked = true;
+            Assert.Equal(Logger.Logger.MessageTypes.Warning, Logger.Logger.logLevel);
+
+            Ui.Reset(DialogResult.No);
+            a.Click("closeButton");
+            Assert.True(Ui.Shown("Biztos ki akarsz lépni a programból?"));
+            Assert.False(a.Form.IsDisposed);
+            Ui.Reset(DialogResult.Yes);
+            a.Click("closeButton");
+            Assert.True(a.Form.IsDisposed);
         }
     }
 }

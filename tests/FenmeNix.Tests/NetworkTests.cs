@@ -100,7 +100,11 @@ namespace FenmeNix.Tests
 
             int printDialogs = 0;
             var choose = Ui.Choose(Board.Image(Color.Blue, 297, 210));
-            Ui.Dialog = d => { printDialogs += d is PrintDialog ? 1 : 0; return choose(d); };
+            Ui.Dialog = d =>
+            {
+                if (d is PrintDialog) System.Threading.Interlocked.Increment(ref printDialogs); // on each board's own thread
+                return choose(d);
+            };
             a.Click("loadTestSheedButton");
             Ui.Until(() => b.Pixel(400, 300, Color.Blue) && printDialogs == 2);
 
