@@ -168,7 +168,7 @@ namespace FenmeNix.Tests
         }
 
         [Fact]
-        public void UpdateAtStartIsOfferedAndYesStartsTheUpdaterAndExits()
+        public void UpdateAtStartIsOfferedAndNoGoesOn()
         {
             Site.Serve("readme.txt", "a newer readme");
             Ui.Reset(DialogResult.No);
@@ -176,10 +176,16 @@ namespace FenmeNix.Tests
             Ui.Until(() => Ui.Shown("ÚJ PROGRAMFRISSÍTÉS ÉRHETŐ EL!"));
             System.Threading.Thread.Sleep(500);
             Assert.False(a.Form.IsDisposed);
+        }
+
+        [Fact]
+        public void UpdateAtStartAnsweredYesStartsTheUpdaterAndExits()
+        {
+            Site.Serve("readme.txt", "a newer readme");
             Ui.Reset(DialogResult.Yes);
-            b = new Board();
+            a = new Board();
             Ui.Until(() => Ui.Kill("updater.exe"));
-            Ui.Until(() => b.Form.IsDisposed);
+            Ui.Until(() => a.Form.IsDisposed);
         }
 
         [Fact]

@@ -27,10 +27,11 @@ namespace FenmeNix.Tests
             foreach (string name in Tests().Where(n => args.Length == 0 || args.Any(n.Contains)))
             {
                 var start = new ProcessStartInfo("mono", "\"" + typeof(Runner).Assembly.Location + "\" --run " + name)
-                    { UseShellExecute = false, RedirectStandardOutput = true };
+                    { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
                 // Saved settings start from their defaults in each test.
                 start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
                 Process p = Process.Start(start);
+                p.StandardError.ReadToEndAsync(); // what the forms' threads print as the process ends
                 var read = p.StandardOutput.ReadToEndAsync();
                 string output = read.Wait(180000) ? read.Result : "timed out";
                 if (!p.WaitForExit(5000)) p.Kill();
