@@ -163,7 +163,7 @@ namespace FenmeNix
 
             // Under Mono a control without a window handle answers InvokeRequired with false on
             // every thread, so the hidden controls that other threads update get theirs here.
-            foreach (Control c in new Control[] { rCursor, richTextBox, device, replyTime })
+            foreach (Control c in new Control[] { rCursor, richTextBox, replyTime })
             {
                 IntPtr handle = c.Handle;
             }
