@@ -77,7 +77,7 @@ namespace FenmeNix.Tests
             a.Get<TextBox>("remoteHost").Text = "127.0.0.1";
             System.Threading.Thread.Sleep(200);
             a.Click("connectButton");
-            try { Ui.Until(() => a.Online && b.Online); } finally { Console.WriteLine(string.Join("|", Ui.Boxes) + a.Online + b.Online + a.Log + "=====" + b.Log); }
+            Ui.Until(() => a.Online && b.Online);
         }
 
         // A folder of its own: the file dialog opens where the last file was chosen, and there
