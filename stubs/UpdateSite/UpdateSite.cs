@@ -33,11 +33,6 @@ namespace Stubs
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public void Stop()
-        {
-            listener.Close();
-        }
-
         private void Serve()
         {
             while (listener.IsListening)
@@ -51,7 +46,6 @@ namespace Stubs
 
         private void Answer(HttpListenerContext c)
         {
-            c.Response.KeepAlive = false;
             string name = Path.GetFileName(Uri.UnescapeDataString(c.Request.Url.AbsolutePath));
             string path = Path.Combine(folder, name);
             byte[] body;

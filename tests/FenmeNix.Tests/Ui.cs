@@ -142,56 +142,37 @@ namespace FenmeNix.Tests
         }
     }
 
-    // The update site, at the address the tests' App.config names.
+    // The update site, at the address the tests' App.config names; one a test, as each test has a
+    // process of its own.
     static class Site
     {
-        static Stubs.UpdateSite site;
-        static HttpListener fixedSite;
-
-        public static string Serve(params string[] files)
+        public static void Serve(params string[] files)
         {
-            Stop();
             string folder = Path.Combine(Path.GetTempPath(), "site-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             for (int i = 0; i < files.Length; i += 2)
                 File.WriteAllText(Path.Combine(folder, files[i]), files[i + 1]);
-            site = new Stubs.UpdateSite(folder, 18087);
-            return folder;
+            new Stubs.UpdateSite(folder, 18087);
         }
 
         // A site whose catalog is given as it is; it answers once the gate is set.
         public static void ServeCatalog(string names, ManualResetEvent gate)
         {
-            Stop();
-            fixedSite = new HttpListener();
-            fixedSite.Prefixes.Add("http://127.0.0.1:18087/");
-            fixedSite.Start();
-            HttpListener l = fixedSite;
+            HttpListener l = new HttpListener();
+            l.Prefixes.Add("http://127.0.0.1:18087/");
+            l.Start();
             new Thread(() =>
             {
-                try
+                while (true)
                 {
-                    while (true)
-                    {
-                        HttpListenerContext c = l.GetContext();
-                        gate.WaitOne();
-                        byte[] body = Encoding.UTF8.GetBytes("<ArrayOfFileData>" + string.Concat(names.Split(',').Select(
-                            n => "<FileData><name>" + n + "</name><hash>0</hash></FileData>")) + "</ArrayOfFileData>");
-                        c.Response.KeepAlive = false;
-                        c.Response.OutputStream.Write(body, 0, body.Length);
-                        c.Response.Close();
-                    }
+                    HttpListenerContext c = l.GetContext();
+                    gate.WaitOne();
+                    byte[] body = Encoding.UTF8.GetBytes("<ArrayOfFileData>" + string.Concat(names.Split(',').Select(
+                        n => "<FileData><name>" + n + "</name><hash>0</hash></FileData>")) + "</ArrayOfFileData>");
+                    c.Response.OutputStream.Write(body, 0, body.Length);
+                    c.Response.Close();
                 }
-                catch { }
             }) { IsBackground = true }.Start();
-        }
-
-        public static void Stop()
-        {
-            if (site != null) site.Stop();
-            if (fixedSite != null) fixedSite.Close();
-            site = null;
-            fixedSite = null;
         }
     }
 }
