@@ -376,7 +376,7 @@ namespace FenmeNix
                             MessageBoxButtons.OK,
                             MessageBoxIcon.Error);
                     }
-                    Application.Exit();
+                    this.Invoke(new ThreadStart(Application.Exit));
                 }
             }
         }
