@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Security;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 
@@ -65,17 +64,14 @@ namespace Stubs
             c.Response.OutputStream.Write(body, 0, body.Length);
         }
 
-        // The list that XmlSerializer reads into List<FileData>: each file's name and the MD5 of
-        // its bytes, each byte as unpadded upper-case hex.
+        // The list that XmlSerializer reads into List<FileData>: each file's name and its hash as
+        // Update computes it.
         private string Catalog()
         {
             StringBuilder xml = new StringBuilder("<?xml version=\"1.0\"?>\n<ArrayOfFileData>\n");
             foreach (string file in Directory.GetFiles(folder))
             {
-                StringBuilder hash = new StringBuilder();
-                using (MD5 md5 = MD5.Create())
-                    foreach (byte b in md5.ComputeHash(File.ReadAllBytes(file)))
-                        hash.Append(b.ToString("X"));
+                string hash = FenmeNix.Update.GetHexHashCode(File.ReadAllBytes(file));
                 xml.AppendFormat("  <FileData><name>{0}</name><hash>{1}</hash></FileData>\n",
                     SecurityElement.Escape(Path.GetFileName(file)), hash);
             }
