@@ -162,8 +162,10 @@ namespace FenmeNix
             pictureBox.Controls.Add(rCursor);
 
             // Under Mono a control without a window handle answers InvokeRequired with false on
-            // every thread, so the hidden controls that other threads update get theirs here.
-            foreach (Control c in new Control[] { rCursor, richTextBox, replyTime })
+            // every thread, so the hidden controls that other threads update get theirs here; the
+            // remote cursor once the picture box has one, or its window would not lie inside it.
+            pictureBox.HandleCreated += delegate { IntPtr handle = rCursor.Handle; };
+            foreach (Control c in new Control[] { richTextBox, replyTime })
             {
                 IntPtr handle = c.Handle;
             }

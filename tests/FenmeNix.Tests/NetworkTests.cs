@@ -111,6 +111,9 @@ namespace FenmeNix.Tests
             PictureBox cursor = Ui.Field<PictureBox>(b.Form, "rCursor");
             Ui.Raise(a.Form, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 300, 200, 0));
             Ui.Until(() => cursor.Visible);
+            // Shown on the screen: its window lies inside the picture box's.
+            PictureBox box = b.Get<PictureBox>("pictureBox");
+            Assert.Equal(box.PointToScreen(cursor.Location), cursor.PointToScreen(Point.Empty));
             a.Get<CheckBox>("sendCursor").Checked = false;
             Ui.Until(() => !cursor.Visible);
         }
