@@ -64,7 +64,7 @@ namespace FenmeNix
         /// <summary>
         /// Packet serializer
         /// </summary>
-        private BinaryFormatter binaryWrite = new BinaryFormatter();
+        private BinaryFormatter binaryWrite = new BinaryFormatter() { Binder = new PacketBinder() };
 
         /// <summary>
         /// Network stuff
@@ -136,7 +136,7 @@ namespace FenmeNix
             imgInit();
 
             ofd = new OpenFileDialog();
-            ofd.DefaultExt = "*.jpg|*.jpg";
+            ofd.Filter = "*.jpg|*.jpg";
             ofd.InitialDirectory = "c:\\temp";
             ofd.AddExtension = true;
             ofd.CheckPathExists = true;
@@ -563,7 +563,14 @@ namespace FenmeNix
 
         private void aCallback(IAsyncResult e)
         {
-            return;
+            try
+            {
+                ((NetworkStream)e.AsyncState).EndWrite(e);
+            }
+            catch (Exception ex)
+            {
+                Logger.Logger.Error(ex);
+            }
         }
 
         /// <summary>
@@ -587,6 +594,7 @@ namespace FenmeNix
                             if (acceptInbound == false)
                             {
                                 client.Close();
+                                break;
                             }
                             Queue.Synchronized(queue).Clear();
                             netstream = client.GetStream();
@@ -655,9 +663,12 @@ namespace FenmeNix
         {
             if (e.isCommand == false)
             {
-                //rajz
-                g.DrawLine(e.pen, e.a, e.b);
-                pictureBox.Invalidate();
+                //rajz, a tábla szálán, mint a helyi vonalak
+                pictureBox.Invoke((MethodInvoker)delegate
+                {
+                    g.DrawLine(e.pen, e.a, e.b);
+                    pictureBox.Invalidate();
+                });
             }
             else
             {
@@ -672,8 +683,11 @@ namespace FenmeNix
                         break;
                     case MyPacket.CommandType.IMG_LOAD:                        
                         Bitmap b = (Bitmap)e.data;
-                        g.DrawImage(b, new Point(0, 0));
-                        pictureBox.Invalidate();
+                        pictureBox.Invoke((MethodInvoker)delegate
+                        {
+                            g.DrawImage(b, new Point(0, 0));
+                            pictureBox.Invalidate();
+                        });
                         break;
                     case MyPacket.CommandType.IMG_LOAD_TEST_SHEET:
                         LoadTestSheet((Image)e.data);
@@ -753,7 +767,7 @@ namespace FenmeNix
             {
                 if (isOnline() == true)
                 {
-                    if (((e.X % 3) == 0) && ((e.X % 3) == 0))
+                    if (((e.X % 3) == 0) && ((e.Y % 3) == 0))
                     {
                         MyPacket m = new MyPacket(MyPacket.CommandType.CURSOR);                        
                         CursorPacket cp = new CursorPacket(new Point(e.X, e.Y), ClientRectangle.Size);
@@ -1159,14 +1173,16 @@ namespace FenmeNix
             if (ofd.ShowDialog() == DialogResult.OK)
             {
                 Logger.Logger.Debug("Load " + ofd.FileName);
+                Image loaded = Image.FromFile(ofd.FileName);
                 if (StretchImage.Checked == true)
                 {
-                    g.DrawImage(Image.FromFile(ofd.FileName), 0, 0, img.Width, img.Height);
+                    g.DrawImage(loaded, 0, 0, img.Width, img.Height);
                 }
                 else
                 {
-                    g.DrawImage(Image.FromFile(ofd.FileName), 0, 0);
+                    g.DrawImage(loaded, 0, 0);
                 }
+                loaded.Dispose();
                 pictureBox.Invalidate();
                 MyPacket p = new MyPacket(MyPacket.CommandType.IMG_LOAD);
                 p.data = (object)img.Clone();
@@ -1389,6 +1405,7 @@ namespace FenmeNix
                 p.data = (object)img.Clone();
                 sendPacket(p);
                 PrintTestSheet(img);
+                img.Dispose();
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Runtime.Serialization;
 
 namespace FenmeNix
 {
@@ -74,5 +75,25 @@ namespace FenmeNix
         public Color color;
         public bool border;
         public bool portrait;
+    }
+
+    /// <summary>
+    /// Lets the packet reader build only the types that the packets above are made of; any other
+    /// type in what a peer sends stops the read before an object of it is made.
+    /// </summary>
+    public class PacketBinder : SerializationBinder
+    {
+        private static readonly Type[] packetTypes = { typeof(MyPacket), typeof(MyPacket.CommandType), typeof(CursorPacket),
+            typeof(CleatPacket), typeof(Point), typeof(Size), typeof(Color), typeof(LineCap), typeof(Bitmap) };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            foreach (Type type in packetTypes)
+            {
+                if (type.FullName == typeName)
+                    return type;
+            }
+            throw new SerializationException("Nem csomag típus: " + typeName);
+        }
     }
 }

@@ -36,14 +36,7 @@ namespace FenmeNix.Tests
 
         public bool Pixel(int x, int y, Color c)
         {
-            try
-            {
-                return Img.GetPixel(x, y).ToArgb() == c.ToArgb();
-            }
-            catch (InvalidOperationException)
-            {
-                return false; // drawn on by the network thread just now
-            }
+            return Img.GetPixel(x, y).ToArgb() == c.ToArgb();
         }
 
         // Whether the colour is at (x, y) or a pixel beside it.

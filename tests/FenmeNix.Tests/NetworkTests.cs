@@ -64,6 +64,33 @@ namespace FenmeNix.Tests
             }
         }
 
+        [Serializable]
+        public class NotAPacket
+        {
+            public static bool Read;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            void Deserialized(System.Runtime.Serialization.StreamingContext context)
+            {
+                Read = true;
+            }
+        }
+
+        [Fact]
+        public void PeerSendingSomethingElseThanAPacketIsDisconnectedUnread()
+        {
+            b = new Board();
+            b.Get<CheckBox>("acceptInboundConnection").Checked = true;
+            System.Threading.Thread.Sleep(200);
+            using (TcpClient peer = new TcpClient("127.0.0.1", 1987))
+            {
+                new BinaryFormatter().Serialize(peer.GetStream(), new NotAPacket());
+                // Reads what b sends until b closes the connection.
+                Ui.Until(() => peer.Client.Poll(0, SelectMode.SelectRead) && peer.GetStream().Read(new byte[4096], 0, 4096) == 0);
+            }
+            Assert.False(NotAPacket.Read);
+        }
+
         [Fact]
         public void TrialConnectionEndsAtItsLimit()
         {
@@ -84,6 +111,9 @@ namespace FenmeNix.Tests
             Board.Connect(a, b);
             a.Draw(new Point(100, 100), new Point(200, 200));
             Point mid = a.OnImage(150, 150);
+            // b draws the line on its form's thread, which runs only when this thread pumps.
+            System.Threading.Thread.Sleep(1000);
+            Assert.False(b.Near(mid.X, mid.Y, a.Pen.Color));
             Ui.Until(() => b.Near(mid.X, mid.Y, a.Pen.Color));
 
             a.Get<RadioButton>("Landscape").Checked = true;
@@ -109,7 +139,7 @@ namespace FenmeNix.Tests
             Ui.Until(() => b.Pixel(400, 300, Color.Blue) && printDialogs == 2);
 
             PictureBox cursor = Ui.Field<PictureBox>(b.Form, "rCursor");
-            Ui.Raise(a.Form, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 300, 200, 0));
+            Ui.Raise(a.Form, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 300, 201, 0));
             Ui.Until(() => cursor.Visible);
             // Shown on the screen: its window lies inside the picture box's.
             PictureBox box = b.Get<PictureBox>("pictureBox");
