@@ -53,9 +53,6 @@ namespace FenmeNix.Tests
         // Runs one test on an STA thread, as the programs run their forms.
         static Exception Run(string name)
         {
-            // Update leaves each catalog response open, which would use up the two connections a
-            // host is allowed.
-            System.Net.ServicePointManager.DefaultConnectionLimit = 1000;
             Type type = typeof(Runner).Assembly.GetTypes().First(t => t.Name == name.Split('.')[0]);
             MethodInfo method = type.GetMethod(name.Split('.')[1]);
             Exception error = null;

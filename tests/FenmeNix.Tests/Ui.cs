@@ -155,7 +155,8 @@ namespace FenmeNix.Tests
             new Stubs.UpdateSite(folder, 18087);
         }
 
-        // A site whose catalog is given as it is; it answers once the gate is set.
+        // A site whose catalog is given as it is, and that has none of its files; it answers once
+        // the gate is set.
         public static void ServeCatalog(string names, ManualResetEvent gate)
         {
             HttpListener l = new HttpListener();
@@ -169,7 +170,10 @@ namespace FenmeNix.Tests
                     gate.WaitOne();
                     byte[] body = Encoding.UTF8.GetBytes("<ArrayOfFileData>" + string.Concat(names.Split(',').Select(
                         n => "<FileData><name>" + n + "</name><hash>0</hash></FileData>")) + "</ArrayOfFileData>");
-                    c.Response.OutputStream.Write(body, 0, body.Length);
+                    if (c.Request.Url.AbsolutePath.EndsWith("/catalog.php"))
+                        c.Response.OutputStream.Write(body, 0, body.Length);
+                    else
+                        c.Response.StatusCode = 404;
                     c.Response.Close();
                 }
             }) { IsBackground = true }.Start();

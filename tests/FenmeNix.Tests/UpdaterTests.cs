@@ -98,6 +98,17 @@ namespace FenmeNix.Tests
         }
 
         [Fact]
+        public void DownloadThatFailsIsAnErrorAndLeavesNothingToApply()
+        {
+            Site.ServeCatalog("missing.txt", new ManualResetEvent(true));
+            Start();
+            Update();
+            Ui.Until(() => Ui.Shown("A frissítés során hiba lépett fel!"));
+            Assert.False(File.Exists(Path.Combine(updates, "missing.txt")));
+            Assert.False(File.Exists(Path.Combine(Ui.Dir, "update.bat")));
+        }
+
+        [Fact]
         public void CatalogNameLeadingOutsideTheFolderIsSkipped()
         {
             Site.ServeCatalog("../outside.txt", new ManualResetEvent(true));

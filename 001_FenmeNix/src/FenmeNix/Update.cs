@@ -8,6 +8,7 @@ using System.IO;
 using System.Xml;
 using System.Security.Cryptography;
 using System.Net;
+using System.ComponentModel;
 
 namespace FenmeNix
 {
@@ -99,20 +100,28 @@ namespace FenmeNix
             {
                 Logger.Logger.Error(e);
                 MessageBox.Show(e.Message);
+                run = false;
                 return state.ERROR;
             }
 
             WebClient wc = new WebClient();
             wc.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler(downloadStatus);
+            // A letöltés akkor kész, amikor ez lefutott; a hibáját is ez hozza
+            AsyncCompletedEventArgs downloaded = null;
+            wc.DownloadFileCompleted += delegate(object sender, AsyncCompletedEventArgs a) { downloaded = a; };
 
             try
             {
                 System.Xml.Serialization.XmlSerializer reader = new System.Xml.Serialization.XmlSerializer(files.GetType());
-                files = (List<FileData>)reader.Deserialize(wc.OpenRead(Path.Combine(site, catalogFile)));
+                using (Stream catalog = wc.OpenRead(Path.Combine(site, catalogFile)))
+                    files = (List<FileData>)reader.Deserialize(catalog);
             }
             catch (Exception e)
             {
-                Logger.Logger.Debug(e);
+                Logger.Logger.Error(e);
+                wc.Dispose();
+                run = false;
+                return state.ERROR;
             }
 
             Logger.Logger.Info("A kiszolgálón " + files.Count + " fájlt találtam");
@@ -150,16 +159,23 @@ namespace FenmeNix
                                 Logger.Logger.Info(file.name + " fájl letöltése");
 
                                 String downloadfilename = Path.Combine(updateDirectory, file.name);
+                                downloaded = null;
                                 wc.DownloadFileAsync(new Uri(Path.Combine(site, file.name)), downloadfilename);
-                                while (wc.IsBusy)
+                                while (downloaded == null)
                                     System.Threading.Thread.Sleep(1);
-                                if (!File.Exists(downloadfilename))
-                                    throw new Exception("Letöltés sikertelen");
+                                if (downloaded.Error != null || !File.Exists(downloadfilename))
+                                {
+                                    // a félbemaradt fájlt az Apply nem mozgathatja át
+                                    File.Delete(downloadfilename);
+                                    throw new Exception("Letöltés sikertelen", downloaded.Error);
+                                }
                                 Logger.Logger.Info(downloadfilename + " letöltése kész");
                             }
                             catch (Exception e)
                             {
                                 Logger.Logger.Error(e);
+                                wc.Dispose();
+                                run = false;
                                 return state.ERROR;
                             }
 
@@ -168,6 +184,8 @@ namespace FenmeNix
                         // Annak megállapítása csak, hogy van-e frissítés
                         else
                         {
+                          wc.Dispose();
+                          run = false;
                           return state.UPDATE_AVAILABLE;
                         }
 
@@ -179,6 +197,7 @@ namespace FenmeNix
                 Logger.Logger.Info(e);
             }
 
+            wc.Dispose();
             run = false;
             return ret;
         }
