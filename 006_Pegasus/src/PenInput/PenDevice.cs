@@ -593,6 +593,8 @@ namespace PenInput
             result = (ushort)PegDLApi.PMNTEraseAllPages();
             if (result != 0)
             {
+                if (closeDevice)
+                    PegDLApi.PMNTCloseDevice();
                 throw new PenNotEnabledException(StringHelper.DecodeBase64("UABlAGcAYQBzAHUAcwAgAFAAZQBuACAAVAByAGEAbgBzAGYAZQByACAARQByAHIAbwByADoAIABFAHIAYQBzAGUAIABvAHAAZQByAGEAdABpAG8AbgAgAGYAYQBpAGwAZQBkAC4AIAAgAEUAcgByAG8AcgAgAEMAbwBkAGUAOgA=") + result.ToString());
             }
 
