@@ -18,7 +18,7 @@ namespace PegasusForms
 
 		protected override void WndProc( ref Message e )
 		{
-			if ( e.Msg == 1024 )
+			if ( e.Msg == PenDevice.PenEventMessage )
 			{
 				ProcessEvents();
 				e.Result = new IntPtr( 1 );
@@ -33,28 +33,28 @@ namespace PegasusForms
 			{
 				switch ( currentEvent.EventCode )
 				{
-					case 1:
+					case PegRouteApi.EventPenDown:
 						PenDevice.OnPenDown( currentEvent.ParamOne, currentEvent.ParamTwo );
 						break;
-					case 2:
+					case PegRouteApi.EventPenMove:
 						PenDevice.OnPenMove( currentEvent.ParamOne, currentEvent.ParamTwo );
 						break;
-					case 3:
+					case PegRouteApi.EventPenUp:
 						PenDevice.OnPenUp( currentEvent.ParamOne, currentEvent.ParamTwo );
 						break;
-					case 16:
+					case PegRouteApi.EventBatteryStatus:
 						PenDevice.OnBatteryStatus( ( BatteryStatus )currentEvent.ParamOne );
 						break;
-					case 18:
+					case PegRouteApi.EventConnect:
 						PenDevice.OnConnect();
 						break;
-					case 19:
+					case PegRouteApi.EventDisconnect:
 						PenDevice.OnDisconnect();
 						break;
-					case 8:
+					case PegRouteApi.EventLowSignal:
 						PenDevice.OnDeviceReady();
 						break;
-					case 24:
+					case PegRouteApi.EventPenModeChange:
 						PenDevice.OnPenModeChange( ( PenMode )currentEvent.ParamOne );
 						break;
 				}

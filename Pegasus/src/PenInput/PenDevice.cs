@@ -115,7 +115,7 @@ namespace PenInput
         internal static bool IsPenConnected()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 20, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterPenConnected, ref value);
 
             if (value == 0)
             {
@@ -130,19 +130,19 @@ namespace PenInput
         internal static uint GetSleepTimeout()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 257, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterSleepTimeout, ref value);
             return value;
         }
 
         internal static void SetSleepTimeout(uint timeout)
         {
-            PegRouteApi.HCTSetParameter(ReceiverHandle, 257, timeout);
+            PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterSleepTimeout, timeout);
         }
 
         internal static BatteryStatus GetBatteryStatus()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 3, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterBatteryStatus, ref value);
 
             return (BatteryStatus)value;
         }
@@ -150,7 +150,7 @@ namespace PenInput
         internal static uint GetPowerSetting()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 258, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterPowerSetting, ref value);
 
             return value;
         }
@@ -158,7 +158,7 @@ namespace PenInput
         internal static uint GetDeviceVersion()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 2, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterDeviceVersion, ref value);
 
             return value;
         }
@@ -166,7 +166,7 @@ namespace PenInput
         internal static uint GetProductId()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 4, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterProductId, ref value);
 
             return value;
         }
@@ -174,7 +174,7 @@ namespace PenInput
         internal static uint GetPort()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 1, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterPort, ref value);
 
             return value;
         }
@@ -182,7 +182,7 @@ namespace PenInput
         internal static uint GetMouseResolution()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 7, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterMouseResolution, ref value);
 
             return value;
         }
@@ -190,7 +190,7 @@ namespace PenInput
         internal static bool IsOrientationSupported()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 259, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterOrientationSupport, ref value);
 
             return value != 0;
         }
@@ -198,7 +198,7 @@ namespace PenInput
         internal static bool IsSoundEnabled()
         {
             uint value = 0;
-            PegRouteApi.HCTGetParameter(ReceiverHandle, 256, ref value);
+            PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterSound, ref value);
 
             if (value == 0)
             {
@@ -218,7 +218,7 @@ namespace PenInput
 				value = 1;
 			}
 
-            PegRouteApi.HCTSetParameter(ReceiverHandle, 256, value);
+            PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterSound, value);
 		}
 
 		internal static void SetHoverEnabled(bool enabled)
@@ -229,85 +229,85 @@ namespace PenInput
 				value = 1;
 			}
 
-			PegRouteApi.HCTSetParameter(ReceiverHandle, 19, value);
+			PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterHover, value);
 		}
 
 		internal static Pegasus.Library.PenMode GetPenMode()
 		{
 			uint value = 0;
-			PegRouteApi.HCTGetParameter(ReceiverHandle, 16, ref value);
+			PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterPenMode, ref value);
 
 			return (Pegasus.Library.PenMode)value;
 		}
 
 		internal static void SetPenMode(Pegasus.Library.PenMode mode)
 		{
-			PegRouteApi.HCTSetParameter(ReceiverHandle, 16, (uint)mode);
+			PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterPenMode, (uint)mode);
 		}
 
 		internal static Pegasus.Library.PenMode GetDefaultPenMode()
 		{
 			uint value = 0;
-			PegRouteApi.HCTGetParameter(ReceiverHandle, 17, ref value);
+			PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterDefaultPenMode, ref value);
 
 			return (Pegasus.Library.PenMode)value;
 		}
 
 		internal static void SetDefaultPenMode(Pegasus.Library.PenMode mode)
 		{
-			PegRouteApi.HCTSetParameter(ReceiverHandle, 17, (uint)mode);
+			PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterDefaultPenMode, (uint)mode);
 		}
 
 		internal static Pegasus.Library.DevicePosition GetDevicePosition()
 		{
 			uint value = 0;
-			PegRouteApi.HCTGetParameter(ReceiverHandle, 18, ref value);
+			PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterDevicePosition, ref value);
 
 			return (Pegasus.Library.DevicePosition)value;
 		}
 
 		internal static void SetDevicePosition(Pegasus.Library.DevicePosition position)
 		{
-			PegRouteApi.HCTSetParameter(ReceiverHandle, 18, (uint)position);
+			PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterDevicePosition, (uint)position);
 		}
 
 		internal static uint GetWorkAreaHeight()
 		{
 			uint value = 0;
-			PegRouteApi.HCTGetParameter(ReceiverHandle, 274, ref value);
+			PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterWorkAreaHeight, ref value);
 
 			return value;
 		}
 
 		internal static void SetWorkAreaHeight(uint value)
 		{
-			PegRouteApi.HCTSetParameter(ReceiverHandle, 274, value);
+			PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterWorkAreaHeight, value);
 		}
 
 		internal static uint GetWorkAreaWidth()
 		{
 			uint value = 0;
-			PegRouteApi.HCTGetParameter(ReceiverHandle, 273, ref value);
+			PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterWorkAreaWidth, ref value);
 
 			return value;
 		}
 
 		internal static void SetWorkAreaWidth(uint value)
 		{
-			PegRouteApi.HCTSetParameter(ReceiverHandle, 273, value);
+			PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterWorkAreaWidth, value);
 		}
 
 		internal static uint GetWorkAreaOffset()
 		{
 			uint value = 0;
-			PegRouteApi.HCTGetParameter(ReceiverHandle, 288, ref value);
+			PegRouteApi.HCTGetParameter(ReceiverHandle, ParameterWorkAreaOffset, ref value);
 
 			return value;
 		}
 
 		internal static void SetWorkAreaOffset(uint value)
 		{
-			PegRouteApi.HCTSetParameter(ReceiverHandle, 288, value);
+			PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterWorkAreaOffset, value);
 		}
 
 		internal static uint GetApiVersion()
@@ -495,7 +495,7 @@ namespace PenInput
                 registration.ReceiverId = 16;
                 registration.EventMask = 1;
                 registration.WindowHandle = eventForm.Handle;
-                registration.ReceiverPriority = PenEventMessage;
+                registration.WindowMessage = PenEventMessage;
 
                 result = (ushort)PegRouteApi.HCTRegisterReceiver(ref registration, ref ReceiverHandle);
                 if (result != 0)
@@ -519,7 +519,7 @@ namespace PenInput
                 {
                     ReceiverFocused = true;
 
-                    PegRouteApi.HCTSetParameter(ReceiverHandle, 16, 0);
+                    PegRouteApi.HCTSetParameter(ReceiverHandle, ParameterPenMode, 0);
                 }
                 else
                     throw new PenNotEnabledException(StringHelper.DecodeBase64("UABlAGcAYQBzAHUAcwAgAEwAaQBiAHIAYQByAHkAIABFAHIAcgBvAHIAOgAgAEMAYQBsAGwAIAB0AG8AIABIAEMAVABTAGUAdABGAG8AYwB1AHMAIABmAGEAaQBsAGUAZAAuACAAUgBlAHQAdQByAG4AZQBkACAAUgBlAHMAdQBsAHQAOgAgAA==") + result.ToString());
