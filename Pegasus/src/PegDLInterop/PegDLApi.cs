@@ -32,7 +32,7 @@ namespace PegDLInterop
 		[DllImport("PegDL.dll", EntryPoint = "PMNTInit")]
 		public static extern uint PMNTInit( uint p0 );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTOpenDevice")]
-		public static extern uint PMNTOpenDevice( ref uint p0 );
+		public static extern uint PMNTOpenDevice( ref uint device );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTGetDeviceVersion")]
 		public static extern uint PMNTGetDeviceVersion( ref PegDLApi.PegDLVersionInfo p0 );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTCloseDevice" )]
@@ -42,17 +42,17 @@ namespace PegDLInterop
 		[DllImport("PegDL.dll", EntryPoint = "PMNTSaveBinaryData" )]
 		public static extern void PMNTSaveBinaryData();
 		[DllImport("PegDL.dll", EntryPoint = "PMNTRequestData" )]
-		public static extern uint PMNTRequestData( PegDLApi.DataCallback p0, uint p1 );
+		public static extern uint PMNTRequestData( PegDLApi.DataCallback callback, uint requestType );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTGetPageCount" )]
-		public static extern uint PMNTGetPageCount( ref uint p0 );
+		public static extern uint PMNTGetPageCount( ref uint pageCount );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTGetPage" )]
-		public static extern uint PMNTGetPage( uint p0, out IntPtr p1, ref uint p2 );
+		public static extern uint PMNTGetPage( uint page, out IntPtr pageData, ref uint pointCount );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTIsPageFlipped" )]
-		public static extern int PMNTIsPageFlipped( uint p0 );
+		public static extern int PMNTIsPageFlipped( uint page );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTGetTimeStamp" )]
 		public static extern uint PMNTGetTimeStamp( uint p0, String p1, ref uint p2 );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTFreePage" )]
-		public static extern uint PMNTFreePage( IntPtr p0 );
+		public static extern uint PMNTFreePage( IntPtr pageData );
 		[DllImport("PegDL.dll", EntryPoint = "PMNTEraseAllPages" )]
 		public static extern uint PMNTEraseAllPages();
 		[DllImport("PegDL.dll", EntryPoint = "PMNTSetRawMode" )]

@@ -95,25 +95,25 @@ namespace PegRouteInterop
 		[DllImport("PegRoute.dll", EntryPoint = "HCTIsConnected" )]
 		public static extern int HCTIsConnected();
 		[DllImport("PegRoute.dll", EntryPoint = "HCTRegisterReceiver" )]
-		public static extern uint HCTRegisterReceiver( ref PegRouteApi.PegRouteReceiverRegistration p0, ref uint p1 );
+		public static extern uint HCTRegisterReceiver( ref PegRouteApi.PegRouteReceiverRegistration registration, ref uint receiver );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTUnregisterReceiver" )]
-		public static extern uint HCTUnregisterReceiver( uint p0 );
+		public static extern uint HCTUnregisterReceiver( uint receiver );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTGetFocus" )]
 		public static extern uint HCTGetFocus();
 		[DllImport("PegRoute.dll", EntryPoint = "HCTSetFocus" )]
-		public static extern uint HCTSetFocus( uint p0 );
+		public static extern uint HCTSetFocus( uint receiver );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTRemoveFocus" )]
 		public static extern uint HCTRemoveFocus( uint p0 );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTGetEvent" )]
-		public static extern uint HCTGetEvent( uint p0, ref PegRouteApi.PegRouteEvent p1 );
+		public static extern uint HCTGetEvent( uint receiver, ref PegRouteApi.PegRouteEvent penEvent );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTGetEvents" )]
 		public static extern uint HCTGetEvents( uint p0, ref PegRouteApi.PegRouteEvent p1, ref int p2 );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTGetVersion" )]
-		public static extern uint HCTGetVersion( ref PegRouteApi.PegRouteVersionInfo p0 );
+		public static extern uint HCTGetVersion( ref PegRouteApi.PegRouteVersionInfo versionInfo );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTGetParameter" )]
-		public static extern uint HCTGetParameter( uint p0, int p1, ref uint p2 );
+		public static extern uint HCTGetParameter( uint receiver, int parameter, ref uint value );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTSetParameter" )]
-		public static extern uint HCTSetParameter( uint p0, int p1, uint p2 );
+		public static extern uint HCTSetParameter( uint receiver, int parameter, uint value );
 		[DllImport("PegRoute.dll", EntryPoint = "HCTSmoothStroke" )]
 		public static extern uint HCTSmoothStroke( ref System.Drawing.Point p0, int p1, ref System.Drawing.Point p2, ref int p3, uint p4 );
 
