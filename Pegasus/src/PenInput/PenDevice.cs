@@ -25,7 +25,7 @@ namespace PenInput
 
         private static void LoadLibraries()
         {
-            if (librariesLoaded || librariesLoaded)
+            if (librariesLoaded)
             {
                 return;
             }
@@ -33,9 +33,7 @@ namespace PenInput
             var programFilesDir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles);
             var dllDir = programFilesDir + StringHelper.DecodeBase64("XABQAGUAZwBhAHMAdQBzACAAUwBoAGEAcgBlAGQAXAA=");
 
-            {
-                PegRouteApi.SetSessionName(dllDir + StringHelper.DecodeBase64(""));
-            }
+            PegRouteApi.SetSessionName(dllDir + StringHelper.DecodeBase64(""));
             try
             {
                 PegDLApi.SetSessionName(dllDir + StringHelper.DecodeBase64(""));
@@ -56,10 +54,8 @@ namespace PenInput
                 return;
             }
 
-            {
-                PegDLApi.SetSessionName("");
-                PegRouteApi.SetSessionName("");
-            }
+            PegDLApi.SetSessionName("");
+            PegRouteApi.SetSessionName("");
             librariesLoaded = false;
         }
 
@@ -655,8 +651,6 @@ namespace PenInput
             uint pointCount = 0;
             PointState state = new PointState();
 
-            ret = new List<List<PointState>>();
-
             for (uint i = 1; i <= pageCount; i++)
             {
                 var page = new List<PointState>();
@@ -668,13 +662,13 @@ namespace PenInput
                     throw new System.Exception(StringHelper.DecodeBase64("UABNAE4AVABHAGUAdABQAGEAZwBlACAARQByAHIAbwByACAAIAA6AA=="));
                 }
 
-                var ib_datapointer = pageData;
+                var pointer = pageData;
 
                 for (int j = 0; j < pointCount; j++)
                 {
-                    state = (PointState)Marshal.PtrToStructure(ib_datapointer, typeof(PointState));
+                    state = (PointState)Marshal.PtrToStructure(pointer, typeof(PointState));
                     page.Add(state);
-                    ib_datapointer = (IntPtr)((long)ib_datapointer + Marshal.SizeOf(typeof(PointState)));
+                    pointer = (IntPtr)((long)pointer + Marshal.SizeOf(typeof(PointState)));
                 }
 
                 PegDLApi.PMNTFreePage(pageData);
@@ -704,25 +698,25 @@ namespace PenInput
                 n.ProductID = productId;
                 ret.Notes.Add(n);
 
-                IntPtr ib_data;
-                if (PegDLApi.PMNTGetPage(i, out ib_data, ref pointCount) != 0)
+                IntPtr pageData;
+                if (PegDLApi.PMNTGetPage(i, out pageData, ref pointCount) != 0)
                 {
                     throw new System.Exception(StringHelper.DecodeBase64("UABNAE4AVABHAGUAdABQAGEAZwBlACAARQByAHIAbwByACAAIAA6AA=="));
                 }
 
-                var ib_datapointer = ib_data;
+                var pointer = pageData;
 
                 for (int j = 0; j < pointCount; j++)
                 {
-                    state = (PointState)Marshal.PtrToStructure(ib_datapointer, typeof(PointState));
+                    state = (PointState)Marshal.PtrToStructure(pointer, typeof(PointState));
                     n.Data.Add(state);
-                    ib_datapointer = (IntPtr)((long)ib_datapointer + Marshal.SizeOf(typeof(PointState)));
+                    pointer = (IntPtr)((long)pointer + Marshal.SizeOf(typeof(PointState)));
                 }
 
                 if (PegDLApi.PMNTIsPageFlipped(i) == 1)
                     n.IsDataFlipped = true;
 
-                PegDLApi.PMNTFreePage(ib_data);
+                PegDLApi.PMNTFreePage(pageData);
             }
 
             HasDownloadedData = true;
