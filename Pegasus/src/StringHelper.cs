@@ -3,22 +3,20 @@ using System.Text;
 
 internal static class StringHelper
 {
-    internal static string InvertString(string e)
+    internal static string InvertString(string value)
     {
-        string x = "";
-        int y;
-        for (y = 0; y < e.Length; y++)
+        string inverted = "";
+        int i;
+        for (i = 0; i < value.Length; i++)
         {
-            x = x + ((char)(0xff - ((byte)e[y])));
+            inverted = inverted + ((char)(0xff - ((byte)value[i])));
         }
-        string @as = x;
-        return @as;
+        return inverted;
     }
 
-    internal static string DecodeBase64(string e)
+    internal static string DecodeBase64(string value)
     {
-        byte[] x = Convert.FromBase64String(e);
-        string y = Encoding.Unicode.GetString(x, 0, x.Length);
-        return y;
+        byte[] bytes = Convert.FromBase64String(value);
+        return Encoding.Unicode.GetString(bytes, 0, bytes.Length);
     }
 }

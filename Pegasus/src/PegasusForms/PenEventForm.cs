@@ -16,15 +16,15 @@ namespace PegasusForms
 			InitializeComponent();
 		}
 
-		protected override void WndProc( ref Message e )
+		protected override void WndProc( ref Message m )
 		{
-			if ( e.Msg == PenDevice.PenEventMessage )
+			if ( m.Msg == PenDevice.PenEventMessage )
 			{
 				ProcessEvents();
-				e.Result = new IntPtr( 1 );
+				m.Result = new IntPtr( 1 );
 			}
 			else
-				base.WndProc( ref e );
+				base.WndProc( ref m );
 		}
 
 		private void ProcessEvents()
@@ -61,12 +61,12 @@ namespace PegasusForms
 			}
 		}
 
-		protected override void Dispose( bool e )
+		protected override void Dispose( bool disposing )
 		{
-			if ( e )
+			if ( disposing )
 				if ( components != null )
 					components.Dispose();
-			base.Dispose( e );
+			base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()

@@ -330,34 +330,34 @@ namespace Pegasus.Components
 		/// <summary>
 		/// Triggers the pen down delegate.
 		/// </summary>
-		/// <param name="e">The e.</param>
-		/// <param name="x">The <see cref="Pegasus.Library.PenEventArgs"/> instance containing the event data.</param>
-		internal void RaisePenDown( Object e, PenEventArgs x )
+		/// <param name="sender">The sender.</param>
+		/// <param name="args">The <see cref="Pegasus.Library.PenEventArgs"/> instance containing the event data.</param>
+		internal void RaisePenDown( Object sender, PenEventArgs args )
 		{
 			if ( penDown != null )
-				penDown( e, x );
+				penDown( sender, args );
 		}
 
 		/// <summary>
 		/// Triggers the pen move delegate.
 		/// </summary>
-		/// <param name="e">The sender.</param>
-		/// <param name="x">The <see cref="Pegasus.Library.PenEventArgs"/> instance containing the event data.</param>
-		internal void RaisePenMove( Object e, PenEventArgs x )
+		/// <param name="sender">The sender.</param>
+		/// <param name="args">The <see cref="Pegasus.Library.PenEventArgs"/> instance containing the event data.</param>
+		internal void RaisePenMove( Object sender, PenEventArgs args )
 		{
 			if ( penMove != null )
-				penMove( e, x );
+				penMove( sender, args );
 		}
 
 		/// <summary>
 		/// Triggers the pen up delegate.
 		/// </summary>
-		/// <param name="e">The sender.</param>
-		/// <param name="x">The <see cref="Pegasus.Library.PenEventArgs"/> instance containing the event data.</param>
-		internal void RaisePenUp( Object e, PenEventArgs x )
+		/// <param name="sender">The sender.</param>
+		/// <param name="args">The <see cref="Pegasus.Library.PenEventArgs"/> instance containing the event data.</param>
+		internal void RaisePenUp( Object sender, PenEventArgs args )
 		{
 			if ( penUp != null )
-				penUp( e, x );
+				penUp( sender, args );
 		}
 		#endregion
 		#region BatteryStatusDelegate
@@ -365,12 +365,12 @@ namespace Pegasus.Components
 		/// <summary>
 		/// Triggers the battery status.
 		/// </summary>
-		/// <param name="e">The e.</param>
-		/// <param name="x">The <see cref="Pegasus.Library.BatteryStatusEventArgs"/> instance containing the event data.</param>
-		internal void RaiseBatteryStatus( Object e, BatteryStatusEventArgs x )
+		/// <param name="sender">The sender.</param>
+		/// <param name="args">The <see cref="Pegasus.Library.BatteryStatusEventArgs"/> instance containing the event data.</param>
+		internal void RaiseBatteryStatus( Object sender, BatteryStatusEventArgs args )
 		{
 			if ( batteryStatus != null )
-				batteryStatus( e, x );
+				batteryStatus( sender, args );
 		}
 		#endregion
 		#region System.EventHandler
@@ -378,38 +378,38 @@ namespace Pegasus.Components
 		/// <summary>
 		/// Triggers EventHandler when pen connects.
 		/// </summary>
-		/// <param name="e">The e.</param>
-		/// <param name="x">The <see cref="System.EventArgs"/> instance containing the event data.</param>
-		internal void RaiseConnect( Object e, EventArgs x )
+		/// <param name="sender">The sender.</param>
+		/// <param name="args">The <see cref="System.EventArgs"/> instance containing the event data.</param>
+		internal void RaiseConnect( Object sender, EventArgs args )
 		{
 			device = new Device();
 
 			if ( connect != null )
-				connect( e, x );
+				connect( sender, args );
 		}
 
 		/// <summary>
 		/// Triggers EventHandler when pen disconnects.
 		/// </summary>
-		/// <param name="e">The e.</param>
-		/// <param name="x">The <see cref="System.EventArgs"/> instance containing the event data.</param>
-		internal void RaiseDisconnect( Object e, EventArgs x )
+		/// <param name="sender">The sender.</param>
+		/// <param name="args">The <see cref="System.EventArgs"/> instance containing the event data.</param>
+		internal void RaiseDisconnect( Object sender, EventArgs args )
 		{
 			device = null;
 
 			if ( disconnect != null )
-				disconnect( e, x );
+				disconnect( sender, args );
 		}
 
 		/// <summary>
 		/// Triggers EventHandler on low signal.
 		/// </summary>
-		/// <param name="e">The e.</param>
-		/// <param name="x">The <see cref="System.EventArgs"/> instance containing the event data.</param>
-		internal void RaiseLowSignal( Object e, EventArgs x )
+		/// <param name="sender">The sender.</param>
+		/// <param name="args">The <see cref="System.EventArgs"/> instance containing the event data.</param>
+		internal void RaiseLowSignal( Object sender, EventArgs args )
 		{
 			if ( lowSignal != null )
-				lowSignal( e, x );
+				lowSignal( sender, args );
 		}
 		#endregion
 		#region PenModeDelegate
@@ -417,12 +417,12 @@ namespace Pegasus.Components
 		/// <summary>
 		/// Triggers the pen mode change delegate.
 		/// </summary>
-		/// <param name="e">The e.</param>
-		/// <param name="x">The <see cref="Pegasus.Library.PenModeEventArgs"/> instance containing the event data.</param>
-		internal void RaisePenModeChange( Object e, PenModeEventArgs x )
+		/// <param name="sender">The sender.</param>
+		/// <param name="args">The <see cref="Pegasus.Library.PenModeEventArgs"/> instance containing the event data.</param>
+		internal void RaisePenModeChange( Object sender, PenModeEventArgs args )
 		{
 			if ( penModeChange != null )
-				penModeChange( e, x );
+				penModeChange( sender, args );
 		}
 		#endregion
 		#endregion
