@@ -771,7 +771,7 @@ namespace FenmeNix
                     {
                         MyPacket m = new MyPacket(MyPacket.CommandType.CURSOR);                        
                         CursorPacket cp = new CursorPacket(new Point(e.X, e.Y), ClientRectangle.Size);
-                        m.data = (object)cp;
+                        m.data = cp;
                         sendPacket(m);
                     }
                 }
@@ -840,7 +840,7 @@ namespace FenmeNix
                     cp.color = bgColor;
                     cp.border = pageBorder.Checked;
                     cp.portrait = Portrait.Checked;
-                    p.data = (object)cp;
+                    p.data = cp;
                     sendPacket(p);
                 }
             }
@@ -862,8 +862,8 @@ namespace FenmeNix
                 h = 210;
             }
             float mm = 0.023090908F;
-            a = TranslatePenEvent(new PointF((float)(-(w / 2.0) / mm), (float)(1325)));
-            c = TranslatePenEvent(new PointF((float)((w / 2.0) / mm), (float)(1325 + h / mm)));
+            a = TranslatePenEvent(new PointF((float)(-(w / 2.0) / mm), 1325));
+            c = TranslatePenEvent(new PointF((float)((w / 2.0) / mm), 1325 + h / mm));
         }
 
         private void drawPage()
@@ -1080,8 +1080,8 @@ namespace FenmeNix
         {
             double xt, yt;
             Point p;
-            xt = (double)ClientRectangle.Width / (double)e.size.Width;
-            yt = (double)ClientRectangle.Height / (double)e.size.Height;
+            xt = (double)ClientRectangle.Width / e.size.Width;
+            yt = (double)ClientRectangle.Height / e.size.Height;
             //the visible cursor position is a little lower
             p = new Point(Convert.ToInt32(e.point.X * xt), Convert.ToInt32(e.point.Y * yt)+5);
             return p;
@@ -1185,7 +1185,7 @@ namespace FenmeNix
                 loaded.Dispose();
                 pictureBox.Invalidate();
                 MyPacket p = new MyPacket(MyPacket.CommandType.IMG_LOAD);
-                p.data = (object)img.Clone();
+                p.data = img.Clone();
                 sendPacket(p);
             }
         }
@@ -1282,7 +1282,7 @@ namespace FenmeNix
                 FormBorderStyle = FormBorderStyle.FixedToolWindow;
                 WindowState = FormWindowState.Normal;
                 int height = 600;
-                int width = (int)(height * ((double)img.Width / (double)img.Height));
+                int width = (int)(height * ((double)img.Width / img.Height));
                 ClientSize = Size = new Size(width, height);
             }
             else
@@ -1322,7 +1322,7 @@ namespace FenmeNix
             if (Portrait.Enabled == true)
             {
                 MyPacket m = new MyPacket(MyPacket.CommandType.PAGE_PORTRAIT);
-                m.data = (object)Portrait.Checked;
+                m.data = Portrait.Checked;
                 sendPacket(m);
             }
         }
@@ -1332,7 +1332,7 @@ namespace FenmeNix
             if (pageBorder.Enabled == true)
             {
                 MyPacket m = new MyPacket(MyPacket.CommandType.PAGE_BORDER);
-                m.data = (object)pageBorder.Checked;
+                m.data = pageBorder.Checked;
                 sendPacket(m);
             }
             
@@ -1363,7 +1363,7 @@ namespace FenmeNix
             {
                 PointF a = new PointF(), c = new PointF();
                 calcPage(ref a, ref c);
-                float ratio = ((float)testSheet.Height * 1.0F / (float)testSheet.Width);
+                float ratio = (float)testSheet.Height / testSheet.Width;
                 Logger.Logger.Debug(ratio.ToString());
 
                 g.DrawImage(testSheet, a.X + 1, a.Y + 1, c.X - a.X - 1, c.Y - a.Y - 1);
@@ -1402,7 +1402,7 @@ namespace FenmeNix
                 Image img = Image.FromFile(ofd.FileName);
                 LoadTestSheet(img);
                 MyPacket p = new MyPacket(MyPacket.CommandType.IMG_LOAD_TEST_SHEET);
-                p.data = (object)img.Clone();
+                p.data = img.Clone();
                 sendPacket(p);
                 PrintTestSheet(img);
                 img.Dispose();
