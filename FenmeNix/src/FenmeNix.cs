@@ -885,8 +885,8 @@ namespace FenmeNix
         {
             switch (e.KeyChar)
             {
-                case (char)27: //ESC
-                    panel.Visible = panel.Visible == true ? false : true;
+                case (char)Keys.Escape:
+                    panel.Visible = !panel.Visible;
                     break;
             }
         }
@@ -1450,7 +1450,7 @@ namespace FenmeNix
 
         private void remoteHost_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 connectButton_Click(connectButton, null);
             }

@@ -76,7 +76,7 @@ namespace FenmeNix
 
         private bool UpdatesDownloaded()
         {
-            return ConfigurationSettings.AppSettings["UpdatesDownloaded"].ToUpper() == "YES" ? true : false;
+            return ConfigurationSettings.AppSettings["UpdatesDownloaded"].ToUpper() == "YES";
         }
 
         private state Download()
