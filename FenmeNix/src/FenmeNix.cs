@@ -64,7 +64,7 @@ namespace FenmeNix
         /// <summary>
         /// Packet serializer
         /// </summary>
-        private BinaryFormatter binaryWrite = new BinaryFormatter() { Binder = new PacketBinder() };
+        private BinaryFormatter formatter = new BinaryFormatter() { Binder = new PacketBinder() };
 
         /// <summary>
         /// Network stuff
@@ -540,15 +540,15 @@ namespace FenmeNix
                         Thread.Sleep(1);
                     }
 
-                    MyPacket e = (MyPacket)Queue.Synchronized(queue).Dequeue();
+                    MyPacket packet = (MyPacket)Queue.Synchronized(queue).Dequeue();
 
                     if ((client != null) && client.Connected)
                     {
                         MemoryStream bufferstream = new MemoryStream();
-                        binaryWrite.Serialize(bufferstream, e);
+                        formatter.Serialize(bufferstream, packet);
                         bufferstream.Seek(0, SeekOrigin.Begin);
                         byte[] strBytes = bufferstream.GetBuffer();
-                        netstream.BeginWrite(strBytes, 0, Convert.ToInt32(bufferstream.Length), aCallback, netstream);
+                        netstream.BeginWrite(strBytes, 0, Convert.ToInt32(bufferstream.Length), writeCallback, netstream);
                         Application.DoEvents();
                         Thread.Sleep(1);
                     }
@@ -561,11 +561,11 @@ namespace FenmeNix
             }
         }
 
-        private void aCallback(IAsyncResult e)
+        private void writeCallback(IAsyncResult result)
         {
             try
             {
-                ((NetworkStream)e.AsyncState).EndWrite(e);
+                ((NetworkStream)result.AsyncState).EndWrite(result);
             }
             catch (Exception ex)
             {
@@ -628,8 +628,8 @@ namespace FenmeNix
             {
                 try
                 {
-                    MyPacket e = (MyPacket)binaryWrite.Deserialize(netstream);
-                    ShowPacket(e);
+                    MyPacket packet = (MyPacket)formatter.Deserialize(netstream);
+                    ShowPacket(packet);
                 }
                 catch (Exception e)
                 {
